@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.Events;
+/// <summary>
+/// Handels the Events By UnityEvent
+/// </summary>
+public class UnityEventScript : MelvinorCardboard
+{
+    /// <summary>
+    /// For Pointer Onclick Event
+    /// </summary>
+    public UnityEvent _PointerTriggered;
+    /// <summary>
+    /// For Pointer Event
+    /// </summary>
+    public UnityEvent _PointerEnter;
+
+    void Start()
+    {
+        // Casting to object skips Unity's overloaded comparison, so only a truly unassigned field
+        // gets a new event.
+        if((object)_PointerTriggered==null)
+        {
+            _PointerTriggered = new UnityEvent();
+        }
+        if((object)_PointerEnter == null)
+        {
+            _PointerEnter = new UnityEvent();
+        }
+       
+        // Every trigger logs Ping as well as running the inspector listeners.
+        _PointerTriggered.AddListener(Ping);
+    }
+
+    void Ping()
+    {
+        Debug.Log("Ping");
+    }
+
+    public override void PointerEnter()
+    {
+        _PointerEnter.Invoke();
+    }
+    public override void PointerTriggered()
+    {
+        _PointerTriggered.Invoke();
+    }
+}
