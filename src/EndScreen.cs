@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// End-of-run screen. Shows score, best score and run time, reports the score, and after Home or
-/// Restart waits a few frames before reloading scene 1.
+/// End-of-run screen. Shows score, best score and run time, reports the score. After Home it waits
+/// a few frames before reloading scene 1; after Restart it counts 3-2-1-GO first.
 /// </summary>
 public class EndScreen : GUIItemsManager
 {
@@ -241,7 +241,7 @@ public class EndScreen : GUIItemsManager
     public void RestartButton()
     {
         PlayerPrefs.SetInt("PlayNow", 1);
-        mbHome = true;
+        mbHome = false;
         PauseScreen.mbIsTime = true;
         CameraActivation.instance.GameStarted();
         PlayerPrefs.SetInt("Restart",1);

@@ -42,6 +42,8 @@ public class GameManager : MonoBehaviour
     void Awake()
     {
 		instance = this; 
+        _Roll = _ROll.GetComponent<Roll>();
+        sCurveController = GameObject.Find("CurveController").GetComponent<CurveControl>();
         _bStartGame = false;
         _bGameOver = false;
         // The clip is set before ChangeMusic, so Play starts the game tune.

@@ -339,9 +339,9 @@ public class MelvinorCardboard : MonoBehaviour
             {
                 if (pointedObjList.Count != 0)
                 {
-                    // A hit on a child counts as its parent, so the parent is compared when one
-                    // exists. A mismatch means gaze left the tracked object.
-                    if ((mGoPointed.gameObject != pointedObjList[0].gameObject && mGoPointed.transform.parent == null) || (mGoPointed.transform.parent != null && mGoPointed.transform.parent.gameObject != pointedObjList[0].gameObject))
+                    // A hit on a child counts as its parent. Gaze left the tracked object when
+                    // neither the hit object nor its parent is that object.
+                    if (mGoPointed.gameObject != pointedObjList[0].gameObject && (mGoPointed.transform.parent == null || mGoPointed.transform.parent.gameObject != pointedObjList[0].gameObject))
                     {
 
                         Destroy(mGoTimer);
@@ -402,9 +402,8 @@ public class MelvinorCardboard : MonoBehaviour
                 Debug.Log(string.Concat(pointedObjList.Count, "=", pointedObjList[0].gameObject));
                 if (pointedObjList[0].gameObject != null)
                 {
-                    // Exit goes straight to UIButtonScript here, so the tracked object needs that
-                    // component.
-                    pointedObjList[0].GetComponent<UIButtonScript>()._OnPointerExit.Invoke();
+                    // Exit goes through the same hook as when gaze moves to another object.
+                    pointedObjList[0].GetComponent<MelvinorCardboard>().PointerExit();
                 }
                 pointedObjList.Remove(pointedObjList[0]);
             }
@@ -432,7 +431,7 @@ public class MelvinorCardboard : MonoBehaviour
             {
                 if (pointedObjList.Count != 0)
                 {
-                    if ((mGoPointed.gameObject != pointedObjList[0].gameObject && mGoPointed.transform.parent == null) || (mGoPointed.transform.parent != null && mGoPointed.transform.parent.gameObject != pointedObjList[0].gameObject))
+                    if (mGoPointed.gameObject != pointedObjList[0].gameObject && (mGoPointed.transform.parent == null || mGoPointed.transform.parent.gameObject != pointedObjList[0].gameObject))
                     {
 
                         Destroy(mGoTimer);
@@ -485,7 +484,7 @@ public class MelvinorCardboard : MonoBehaviour
                 Debug.Log(string.Concat(pointedObjList.Count, "=", pointedObjList[0].gameObject));
                 if (pointedObjList[0].gameObject != null)
                 {
-                    pointedObjList[0].GetComponent<UIButtonScript>()._OnPointerExit.Invoke();
+                    pointedObjList[0].GetComponent<MelvinorCardboard>().PointerExit();
                 }
                 pointedObjList.Remove(pointedObjList[0]);
             }

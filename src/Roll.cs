@@ -53,6 +53,7 @@ public class Roll : MonoBehaviour {
 		_DisplayTime = 0;
 		_FinalTime = 0;
 		GameManager.instance._RollRef = this;
+		GameManager.instance._PlatformHandler = _PlatformHandler;
 	}
 
 	void Update () {

@@ -56,6 +56,8 @@ public class RunningScreen : GUIItemsManager {
 
 	void Start () {
 		PauseScreen.mbIsTime = false;
+		PlayerPrefs.SetInt ("RestartGame", 0);
+		PlayerPrefs.SetInt ("PlayNow", 0);
 			Init ();
 			StartPosition = GameManager.instance._Roll.GetComponent<Rigidbody> ().position.z;
 			HighScore = PlayerPrefs.GetInt ("HighScore");
@@ -79,7 +81,7 @@ public class RunningScreen : GUIItemsManager {
 		if (PlayerPrefs.GetInt ("RestartGame") == 0 && PlayerPrefs.GetInt ("PlayNow") == 0) {
 			if( MelvinorCardboard.Instance.IsMagnetTriggered|| Input.GetKeyUp(KeyCode.Escape))
 			{
-				if(MelvinorCardboard.Instance._PointedObject.name	== "Buy")
+				if(MelvinorCardboard.Instance._PointedObject != null && MelvinorCardboard.Instance._PointedObject.name	== "Buy")
 				{
 					Debug.Log (MelvinorCardboard.Instance.IsMagnetTriggered + " : " + MelvinorCardboard.Instance._PointedObject);
 				}

@@ -218,6 +218,7 @@ public class StartScreen : GUIItemsManager {
 	public override void OnSelectedEvent(GUIItem item)
 	{
 		if (item.name == "StartGameButton") {
+			RunningScreen.isRunUpdate = true;
 			GameManager.instance._bStartGame = true;
 			_screenManager.LoadScreen ("VR_RunningScreen 1");
 			GameManager.instance.sCurveController.AtStart ();

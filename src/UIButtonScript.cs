@@ -41,7 +41,7 @@ public class UIButtonScript : MelvinorCardboard
     /// </summary>
     public override void PointerExit()
     {
-        // The manager also invokes _OnPointerExit directly when gaze leaves all objects.
+        // Raised when gaze moves to another object or to nothing.
         _OnPointerExit.Invoke();
     }
 

@@ -29,6 +29,7 @@ public class UnityEventScript : MelvinorCardboard
        
         // Every trigger logs Ping as well as running the inspector listeners.
         _PointerTriggered.AddListener(Ping);
+        MelvinorCardboard.Instance.ActivatePointedObj(gameObject);
     }
 
     void Ping()
