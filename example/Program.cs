@@ -17,7 +17,7 @@ public static class Program
     static readonly string[] mKeys = { "MusicStatus", "SoundStatus", "BUYFullVersion", "BoostAds", "HighScore",
         "CurrentScore", "PlayedCount", "PlayNow", "RestartGame", "Restart", "TutorialImg" };
     static readonly string[] mHud = { "RunningHUD", "Tutorial", "FullVersionOffer", "Glass" };
-    static readonly string[] mWalk = { "Target", "Pivot", "MovingCube", "Player", "CardboardMain" };
+    static readonly string[] mWalk = { "Target", "Pivot", "MovingCube", "Player", "CardboardMain", "Head" };
     static Action mInput;
 
     public static void Main(string[] args)
@@ -81,7 +81,7 @@ public static class Program
                 .Select(screen.transform.GetChild).Where(c => c.gameObject.activeSelf).Select(c => c.name)));
             foreach (Text text in screen.GetComponentsInChildren<Text>()) Console.WriteLine("  " + text.name + ": " + text.text);
         }
-        Console.WriteLine("hud: " + string.Join(", ", mHud.Where(n => GameObject.Find(n) != null)));
+        if (GameManager.instance != null) Console.WriteLine("hud: " + string.Join(", ", mHud.Where(n => GameObject.Find(n) != null)));
         foreach (GameObject g in mWalk.Select(GameObject.Find).Where(g => g != null))
             Console.WriteLine(g.name + " at " + g.transform.position + " facing " + g.transform.forward
                 + (g.GetComponent<Renderer>() is Renderer r ? ", colour " + r.material.color : ""));
@@ -227,7 +227,7 @@ public static class Program
         manager._321GoScreen = Obj("321GoHUD");
         manager._321GoScreen.SetActive(false);
         manager._GoBuyFullVersion = Obj("FullVersionOffer");
-        Button("Close", manager._GoBuyFullVersion.transform, manager.CloseFullVersionPopUp, false, false);
+        Button("Close", manager._GoBuyFullVersion.transform, manager.CloseFullVersionPopUp, tap: false);
         manager._GoBuyFullVersion.SetActive(false);
         manager._GoTrailTimer = Obj("TrailTimer");
         Add<ScreenManager>("ScreenManager")._FirstScreen = "VR_MainMenuScreen";
