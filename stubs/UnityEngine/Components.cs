@@ -66,10 +66,7 @@ namespace UnityEngine
         public Vector3 position => transform.position;
     }
 
-    public class GUIText : Behaviour
-    {
-        public string text;
-    }
+    public class GUIText : Behaviour { }
 
     public class GUITexture : Behaviour
     {

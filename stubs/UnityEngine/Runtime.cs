@@ -82,7 +82,6 @@ namespace UnityEngine
     {
         static Dictionary<string, float> mFloats = new Dictionary<string, float>();
         public static void SetGlobalFloat(string name, float value) => mFloats[name] = value;
-        public static float GetGlobalFloat(string name) => mFloats.TryGetValue(name, out float value) ? value : 0;
     }
 
     public class WaitForSeconds
