@@ -78,7 +78,7 @@ public class GameSceneTests : Play
         Assert.False(Shown("Tutorial"));
         Assert.Equal(1, Handler.miCurrentLevel);
         Do("tilt 1; wait 25");
-        Assert.Equal(3 * Mathf.Clamp(0.7071f, 0, 1), Roll.transform.GetChild(0).position.x, 2);
+        Assert.Equal(3 * 0.7071f, Roll.transform.GetChild(0).position.x, 2);
     }
 
     [Fact]
