@@ -148,8 +148,7 @@ public class MelvinorCardboard : MonoBehaviour
     /// </summary>
     public float NeckModelScale
     {
-        // Returns the cached value, not a value read from the SDK, so it is 0 until first set.
-        get { return neckModelScale; }
+        get { return Cardboard.SDK.NeckModelScale; }
         set
         {
             neckModelScale = value;

@@ -188,9 +188,7 @@ public class PlatformHandler : MonoBehaviour {
 
 	public void ChangeObstacleColor()
 	{
-		mI_MatNo++;
-		if (mI_MatNo >= ObstacleColor.Length)
-			mI_MatNo = 0;
+		StartCoroutine (ChangeColorOfObstacle ());
 	}
 
 	IEnumerator ChangeColorOfObstacle()
