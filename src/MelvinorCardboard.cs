@@ -398,7 +398,7 @@ public class MelvinorCardboard : MonoBehaviour
             {
                 /// This Branch Executes when Our Character Look Around Not On Any Object
                 Destroy(mGoTimer);
-                Debug.Log(string.Concat(pointedObjList.Count, "=", pointedObjList[0].gameObject));
+                Debug.Log(pointedObjList.Count + "=" + pointedObjList[0].gameObject);
                 if (pointedObjList[0].gameObject != null)
                 {
                     // Exit goes through the same hook as when gaze moves to another object.
@@ -434,7 +434,7 @@ public class MelvinorCardboard : MonoBehaviour
                     {
 
                         Destroy(mGoTimer);
-                        Debug.Log(string.Concat("Destroy", pointedObjList[0].gameObject, ":", pointedObjList.Count));
+                        Debug.Log("Destroy" + pointedObjList[0].gameObject + ":" + pointedObjList.Count);
                         if (pointedObjList[0].gameObject != null)
                         {
                             pointedObjList[0].GetComponent<MelvinorCardboard>().PointerExit();
@@ -448,7 +448,7 @@ public class MelvinorCardboard : MonoBehaviour
                     {
                         if (pointedObjList.Count == 0)
                         {
-                            Debug.Log(string.Concat("Creat GameObject", mGoPointed.gameObject));
+                            Debug.Log("Creat GameObject" + mGoPointed.gameObject);
                             mGoTimer = new GameObject();
                             mGoTimer.AddComponent<CheckTimer>();
                             pointedObjList.Add(mObj);
@@ -480,7 +480,7 @@ public class MelvinorCardboard : MonoBehaviour
             {
                 /// This Branch Executes when Our Character Look Around Not On Any Object
                 Destroy(mGoTimer);
-                Debug.Log(string.Concat(pointedObjList.Count, "=", pointedObjList[0].gameObject));
+                Debug.Log(pointedObjList.Count + "=" + pointedObjList[0].gameObject);
                 if (pointedObjList[0].gameObject != null)
                 {
                     pointedObjList[0].GetComponent<MelvinorCardboard>().PointerExit();

@@ -16,13 +16,11 @@ public class UnityEventScript : MelvinorCardboard
 
     void Start()
     {
-        // Casting to object skips Unity's overloaded comparison, so only a truly unassigned field
-        // gets a new event.
-        if((object)_PointerTriggered==null)
+        if(_PointerTriggered==null)
         {
             _PointerTriggered = new UnityEvent();
         }
-        if((object)_PointerEnter == null)
+        if(_PointerEnter == null)
         {
             _PointerEnter = new UnityEvent();
         }
