@@ -28,7 +28,7 @@ public class EndScreen : GUIItemsManager
     public Texture _Txtr1;
     public Texture _TxtrGO;
     public GameObject _GoPanel;
-    int i, j;
+    int miCountdownFrame, miSplashFrame;
     private bool mbHome;
     private Vector3 mv3LetsGoEndPosition = new Vector3(0, -0.5f, -45.0f);
     private Vector3 mv3LetsGOEndScale = new Vector3(0.3f, 0.3f, 1);
@@ -38,11 +38,11 @@ public class EndScreen : GUIItemsManager
     void Awake()
     {
         _Img321GO.gameObject.SetActive(false);
-        ExternalInterfaceHandler.Instance.ExternalBackGroundAds = eEXTERNAL_BackGround_FullAds.Activate;;
+        ExternalInterfaceHandler.Instance.ExternalBackGroundAds = eEXTERNAL_BackGround_FullAds.Activate;
         Color _SplahPanelColor = _GoPanel.GetComponent<Image>().color;
         // The panel starts at alpha 0.6. Update lowers it by 0.02 a frame, so it reaches 0 after
         // 30 frames, well before the 50-frame cutoff.
-        _SplahPanelColor.a = 1f - 0.40f;
+        _SplahPanelColor.a = 0.6f;
         _GoPanel.GetComponent<Image>().color = _SplahPanelColor;
     }
 
@@ -105,12 +105,12 @@ public class EndScreen : GUIItemsManager
     }
     void Update()
     {
-        // j stops at 50, so the splash sound plays only on the first frame and the panel stays
-        // hidden afterwards.
-        if (j != 50)
+        // miSplashFrame stops at 50, so the splash sound plays only on the first frame and the
+        // panel stays hidden afterwards.
+        if (miSplashFrame != 50)
         {
-            if (j == 0) GameManager.instance._PlaySpalshSound();
-            j++;
+            if (miSplashFrame == 0) GameManager.instance._PlaySpalshSound();
+            miSplashFrame++;
             _GoPanel.SetActive(true);
             Color _SplahPanelColor = _GoPanel.GetComponent<Image>().color;
             _SplahPanelColor.a -= 0.02f;
@@ -138,11 +138,11 @@ public class EndScreen : GUIItemsManager
                 if (GameObject.FindGameObjectWithTag("Screen").activeInHierarchy)
                 GameObject.FindGameObjectWithTag("Screen").transform.GetChild(0).gameObject.SetActive(false);
             }
-            // i counts Update frames. With mbHome set, scene 1 reloads on frame 10.
-            i++;
+            // Counts Update frames. With mbHome set, scene 1 reloads on frame 10.
+            miCountdownFrame++;
             if (mbHome)
             {
-                if (i == 10)
+                if (miCountdownFrame == 10)
                 {
                     LoadGameLevel();
                 }
@@ -155,7 +155,7 @@ public class EndScreen : GUIItemsManager
                 _Img321GO.transform.position = Vector3.MoveTowards(_Img321GO.transform.position, mv3LetsGoEndPosition, 0.07f);
                 _Img321GO.transform.localScale = Vector3.MoveTowards(_Img321GO.transform.localScale, mv3LetsGOEndScale, 0.07f);
                 // Without mbHome: 3 at frame 1, 2 at 40, 1 at 80, GO at 120, reload at 160.
-                switch (i)
+                switch (miCountdownFrame)
                 {
                     case 1:
 

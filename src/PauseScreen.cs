@@ -19,7 +19,7 @@ public class PauseScreen : GUIItemsManager
     public Texture _Txtr2;
     public Texture _Txtr1;
     public Texture _TxtrGO;
-    int  i;
+    int  miCountdownFrame;
     private bool mbPause,mbQuit;
     private Vector3 mv3LetsGoPosition = new Vector3(0, -0.5f, -45);
     private Vector3 mv3LetsGOScale = Vector3.one;
@@ -31,7 +31,7 @@ public class PauseScreen : GUIItemsManager
         mbQuit = false;
         mbIsTime = false;
         _Img321GO.gameObject.SetActive(false);
-        ExternalInterfaceHandler.Instance.ExternalBackGroundAds = eEXTERNAL_BackGround_FullAds.Activate;;
+        ExternalInterfaceHandler.Instance.ExternalBackGroundAds = eEXTERNAL_BackGround_FullAds.Activate;
     }
     void Start()
     {
@@ -55,7 +55,7 @@ public class PauseScreen : GUIItemsManager
             // Only the UI layer is rendered while counting.
             CameraActivation.instance._GoUICamera.GetComponent<Camera>().cullingMask = (1 << LayerMask.NameToLayer("UI"));
             // Counts Update frames, not time. At 60 fps the 120-frame countdown lasts 2 s.
-            i++;
+            miCountdownFrame++;
             if (GameObject.FindGameObjectWithTag("Screen") != null)
             {
                 if (GameObject.FindGameObjectWithTag("Screen").activeInHierarchy)
@@ -63,7 +63,7 @@ public class PauseScreen : GUIItemsManager
             }
             if (mbQuit)
             {
-                if (i == 10)
+                if (miCountdownFrame == 10)
                 {
                     Debug.Log("LoadGame");
                     LoadGameLevel();
@@ -77,7 +77,7 @@ public class PauseScreen : GUIItemsManager
                 _Img321GO.transform.localScale = Vector3.MoveTowards(_Img321GO.transform.localScale, mv3LetsGOScale, 0.07f);
                 // Each step plays its sound and restarts the grow from the start values: 3 at
                 // frame 1, 2 at 30, 1 at 60, GO at 90, running screen at 120.
-                switch (i)
+                switch (miCountdownFrame)
                 {
                     case 1:
                         GameManager.instance.Play3_Audio();

@@ -6,9 +6,9 @@ public class StartScreen : GUIItemsManager {
 
 	public RawImage _Img321GO;
 	public Texture _Txtr3 ,_Txtr2 ,_Txtr1 , _TxtrGO;
-	private int i;
+	private int miCountdownFrame;
     public GameObject _AdsButton, _SoundButton, _HowToPlayButton ,_GoPanel;
-    private int j;
+    private int miSplashFrame;
 
 	public GameObject _GOMusicOFF, _GoMusicON, _GoSoundOFF, _GoSoundON;
 	public GameObject _GoBuyFullVersion;
@@ -54,12 +54,12 @@ public class StartScreen : GUIItemsManager {
 
 		if (PlayerPrefs.GetInt ("Restart") == 0) {
 			
-			if (j != 40) {
-				if (j == 0) {
+			if (miSplashFrame != 40) {
+				if (miSplashFrame == 0) {
 					GameManager.instance._PlaySpalshSound ();
 				}
 
-				j += 1;
+				miSplashFrame += 1;
 
 				_GoPanel.SetActive (true);
 
@@ -78,7 +78,7 @@ public class StartScreen : GUIItemsManager {
 		if(PauseScreen.mbIsTime) 
 		{
 			CameraActivation.instance._GoUICamera.GetComponent<Camera> ().cullingMask = 1 << LayerMask.NameToLayer ("UI") |	1 << LayerMask.NameToLayer ("Default");
-			i++;
+			miCountdownFrame++;
 			_Img321GO.gameObject.SetActive (true);
 
 				_Img321GO.transform.position = Vector3.MoveTowards (_Img321GO.transform.position, 
@@ -87,7 +87,7 @@ public class StartScreen : GUIItemsManager {
 			_Img321GO.transform.localScale = Vector3.MoveTowards (_Img321GO.transform.localScale,
 				mv3LetsGOScale, 0.07f);
 
-			switch (i) 
+			switch (miCountdownFrame) 
 			{
 			case 1:
 				_Img321GO.transform.position = mv3LetsGOStartPos;
