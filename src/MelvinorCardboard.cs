@@ -30,7 +30,7 @@ public class MelvinorCardboard : MonoBehaviour
     /// <summary>
     /// Registered pointer event objects
     /// </summary>
-    List<GameObject> myList = new List<GameObject>();
+    List<GameObject> eventObjList = new List<GameObject>();
     /// <summary>
     /// Holds at most one entry, the registered object now under gaze, because adds happen only when
     /// the list is empty or right after a removal.
@@ -55,13 +55,13 @@ public class MelvinorCardboard : MonoBehaviour
     /// </summary>
     public void ActivatePointedObj(GameObject mGoPresentPointerObject, float mfTime = 1f)
     {
-        myList.Add(mGoPresentPointerObject);
+        eventObjList.Add(mGoPresentPointerObject);
     }
 
     public void DeactivatePointedObj(GameObject mGoPresentPointerObject)
     {
         // Removes one occurrence, and nothing happens for an object that was never registered.
-        myList.Remove(mGoPresentPointerObject);
+        eventObjList.Remove(mGoPresentPointerObject);
     }
 
     /// <summary>
@@ -316,7 +316,6 @@ public class MelvinorCardboard : MonoBehaviour
 
     public void Initialize()
     {
-        mCardboardHead = new CardboardHead();
         // The head's parent found here is the object that PlayerMovement moves.
         mGoHead = GameObject.Find("CardboardMain").transform.GetChild(0).gameObject;
         mCardboardHead = mGoHead.GetComponent<CardboardHead>();
@@ -353,7 +352,7 @@ public class MelvinorCardboard : MonoBehaviour
                         pointedObjList.Remove(pointedObjList[0].gameObject);
                     }
                 }
-                foreach (GameObject mObj in myList)
+                foreach (GameObject mObj in eventObjList)
                 {
                     // The match accepts the hit object itself or its direct parent, and only if
                     // that object is registered.
@@ -442,7 +441,7 @@ public class MelvinorCardboard : MonoBehaviour
                         pointedObjList.Remove(pointedObjList[0].gameObject);
                     }
                 }
-                foreach (GameObject mObj in myList)
+                foreach (GameObject mObj in eventObjList)
                 {
                     if (mGoPointed.gameObject == mObj.gameObject || (mGoPointed.transform.parent != null && mGoPointed.transform.parent.gameObject == mObj.gameObject))
                     {

@@ -50,7 +50,7 @@ public class PlatformHandler : MonoBehaviour {
 
 	public int miCurrentLevel = 1;
 
-	private int i = 2;
+	private int miColorStep = 2;
 
 	void Start(){
 
@@ -87,8 +87,7 @@ public class PlatformHandler : MonoBehaviour {
 		if (EasyPrefabs.Count == 0) {
 			EasyList ();
 		}
-		int TempNumber = Random.Range (0, EasyPrefabs.Count);
-		return TempNumber;
+		return Random.Range (0, EasyPrefabs.Count);
 	}
 
 	int GetNonRepeatMedium()
@@ -96,8 +95,7 @@ public class PlatformHandler : MonoBehaviour {
 		if (MediumPrefabs.Count == 0) {
 			MediumList ();
 		}
-		int TempNumber = Random.Range (0, MediumPrefabs.Count);
-		return TempNumber;
+		return Random.Range (0, MediumPrefabs.Count);
 	}
 
 	int GetNonRepeatHard()
@@ -105,8 +103,7 @@ public class PlatformHandler : MonoBehaviour {
 		if (HardPrefabs.Count == 0) {
 			HardList ();
 		}
-		int TempNumber = Random.Range (0, HardPrefabs.Count);
-		return TempNumber;
+		return Random.Range (0, HardPrefabs.Count);
 	}
 
 	public void SetPlatformPos(int pIndex)
@@ -162,26 +159,23 @@ public class PlatformHandler : MonoBehaviour {
 
 	private void ChangeHexColor()
 	{
-		i = i + 1 ;
-		if (i != 3 ) {
+		miColorStep = miColorStep + 1 ;
+		if (miColorStep != 3 ) {
 			return;
 		}
-		if (i == 3) {
-			i = 0;
+		if (miColorStep == 3) {
+			miColorStep = 0;
 		}
 		mI_MatNo++;
 		if (mI_MatNo >= HexColor.Length)
 			mI_MatNo = 0;
 
-		mColor = _Mat_Hex.color;
 		mColor = HexColor [mI_MatNo];
 		FogColorAnimator.instance.ChangeToColor (mColor, 10f, 65f, 0.01f, null);
 		_Mat_Hex.color = mColor;
 		_MtrlCube.color = mColor;
 
-		Color tempColor = _Mat_Obstacles.color;
-		tempColor = ObstacleColor [mI_MatNo];
-		_Mat_Obstacles.color = tempColor;
+		_Mat_Obstacles.color = ObstacleColor [mI_MatNo];
 
 	}
 

@@ -11,8 +11,7 @@ public class PlayerMoving : MonoBehaviour
 
     private void Update()
     {
-        Vector3 mPosition = _GoRotationalPoint.transform.position;
         // Copies only the world position each frame and leaves rotation to the pivot's own script.
-        transform.position = mPosition;
+        transform.position = _GoRotationalPoint.transform.position;
     }
 }
