@@ -22,7 +22,6 @@ public class MelvinorCardboard : MonoBehaviour
     /// The object the pointer is currently on
     /// </summary>
     GameObject mGoPointed;
-    private float neckModelScale;
     private Vector3 v3pointerWorld;
     private GameObject mGoHead;
     private GameObject mGoMain;
@@ -151,7 +150,6 @@ public class MelvinorCardboard : MonoBehaviour
         get { return Cardboard.SDK.NeckModelScale; }
         set
         {
-            neckModelScale = value;
             Cardboard.SDK.NeckModelScale = value;
         }
     }
